@@ -8,10 +8,6 @@ using CleanCash.Api.Exceptions;
 
 namespace CleanCashServiceUtilityV2.Classes
 {
-    internal delegate void OnDataReceived(String Data);
-    internal delegate void OnNewUnit(String OldUnitID, String NewUnitID);
-    internal delegate void OnErrorLogReceivedHandler();
-
     internal class CConnection : IDisposable
     {
         internal event OnDataReceived DataReceived;

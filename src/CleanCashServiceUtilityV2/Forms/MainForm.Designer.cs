@@ -290,7 +290,7 @@ namespace CleanCashServiceUtilityV2.Forms
         private System.Windows.Forms.ToolStripMenuItem AboutMenu;
         private System.Windows.Forms.ToolStripMenuItem AboutMenuCommand;
         private CleanCashServiceUtilityV2.Classes.CConnection _connection = null;
-        private CleanCashServiceUtilityV2.Forms.ConnectForm _connectForm = null;
+        private CleanCashServiceUtilityV2.ConnectForm _connectForm = null;
         private System.Windows.Forms.Button PosIdButton;
         private System.Windows.Forms.Button ErrLogButton;
         private System.Windows.Forms.Button UpdateButton;

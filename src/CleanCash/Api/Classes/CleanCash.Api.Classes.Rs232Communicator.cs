@@ -410,7 +410,11 @@ namespace CleanCash.Api.Classes
 		/// <returns></returns>
 		public String ReadPOSName(String msg)
 		{
-			return "";
+			if (this._disposed) throw new ObjectDisposedException(GetType().FullName);
+			if (_port == null || !_port.IsOpen) throw new InvalidOperationException("Attempting operation on closed port.");
+			if (msg == "" || msg == null) throw new ArgumentNullException("No message");
+			SendMessage(msg);
+			return ReadResponsePOS();
 		}
 	} // of Rs232Communicator class
 } // of namespace CleanCash.Api.Classes

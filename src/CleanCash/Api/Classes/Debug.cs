@@ -35,6 +35,13 @@ namespace CleanCash.Api.Classes
 
         public void WriteDebug(eDebugState State, string Message)
         {
+            try
+            {
+                File.AppendAllText(path, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + "\t" + GetStateText(State) + "\t" + Message + Environment.NewLine);
+            }
+            catch (Exception)
+            {
+            }
         }
 
         /// <summary>

@@ -114,7 +114,6 @@ namespace CleanCash.Controls.DipSwitch
         }
 
         #region Events
-        public delegate void OnDipSwitchChangedHandler(eDipSwitchPosition position);
         public event OnDipSwitchChangedHandler DipSwitchChanged;
 
         private void RaiseDipSwitchChanged()
