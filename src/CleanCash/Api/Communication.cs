@@ -682,7 +682,7 @@ namespace CleanCash.Api
             catch (ArgumentException ex)
             {
                 HandleReceiptParameterException(unitVersion, ex);
-                return SetResult(CommunicationResult.RC_E_INVALID_PARAMETER);
+                return SetResult(CommunicationResult.RC_E_INVALID_PARAMETER, LastExtendedError);
             }
             catch (CcspUnitException ex2)
             {
