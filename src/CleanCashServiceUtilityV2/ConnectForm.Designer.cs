@@ -80,6 +80,7 @@ namespace CleanCashServiceUtilityV2
             this.CloseCommand.Name = "CloseCommand";
             this.CloseCommand.Size = new System.Drawing.Size(113, 22);
             this.CloseCommand.Text = "Stäng";
+            this.CloseCommand.Click += new System.EventHandler(this.CloseButton_Click);
             // 
             // EndCommand
             // 

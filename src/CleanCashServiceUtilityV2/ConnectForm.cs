@@ -543,8 +543,9 @@ namespace CleanCashServiceUtilityV2
         /// On closing
         /// </summary>
         private void ConnectForm_FormClosing(object sender, FormClosingEventArgs e) {
-            // Only on first start does closing the window end the application.
-            if (e.CloseReason != CloseReason.None) {
+            // Only on first start does closing the window end the application. Mono raises this
+            // with UserClosing for Hide too, after the form is already hidden.
+            if (e.CloseReason != CloseReason.None && this.Visible) {
                 if (_firstTime)
                     Application.Exit();
             }

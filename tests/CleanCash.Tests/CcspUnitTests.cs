@@ -44,8 +44,8 @@ namespace CleanCash.Tests
 
         private class ScriptedUnit : CcspUnit
         {
-            public readonly ScriptedCommunicator Communicator = new ScriptedCommunicator();
-            protected override ICommunicator CommunicatorFactory() { return Communicator; }
+            public readonly ScriptedCommunicator Scripted = new ScriptedCommunicator();
+            protected override ICommunicator CommunicatorFactory() { return Scripted; }
         }
 
         private static string Name(string frame)
@@ -70,7 +70,7 @@ namespace CleanCash.Tests
         private static ScriptedUnit OpenUnit(string identity, string version, Func<string, string, string> answer)
         {
             ScriptedUnit unit = new ScriptedUnit();
-            unit.Communicator.Answer = (name, frame) => name == "IQ" ? Frame("IR", identity, "1", version) : answer(name, frame);
+            unit.Scripted.Answer = (name, frame) => name == "IQ" ? Frame("IR", identity, "1", version) : answer(name, frame);
             unit.Open("COM7:9600,N");
             return unit;
         }
@@ -96,7 +96,7 @@ namespace CleanCash.Tests
             Assert.Equal(CcspUnit.UnitStatus.Warning, unit.LastUnitStatus);
             Assert.Equal("0042", unit.LastUnitStatusCodeList);
             Assert.Equal(CcspUnit.StorageStatus.Unknown, unit.LastStorageStatus);
-            Assert.Equal(new[] { "IQ", "SIQ" }, unit.Communicator.Sent.Select(Name));
+            Assert.Equal(new[] { "IQ", "SIQ" }, unit.Scripted.Sent.Select(Name));
         }
 
         [Fact]
@@ -121,9 +121,9 @@ namespace CleanCash.Tests
             Send(unit, Receipt);
 
             Assert.Equal("ABC123", unit.LastControlCode);
-            List<string> sent = unit.Communicator.Sent.Select(Name).ToList();
+            List<string> sent = unit.Scripted.Sent.Select(Name).ToList();
             Assert.Equal(new[] { "IQ", "STR", "RH", "SQ" }, sent.Take(4));
-            Assert.Equal(Receipt, Fields(unit.Communicator.Sent[2]));
+            Assert.Equal(Receipt, Fields(unit.Scripted.Sent[2]));
         }
 
         [Fact]
@@ -137,7 +137,7 @@ namespace CleanCash.Tests
 
             Assert.Equal("CODE9", unit.LastControlCode);
             Assert.Equal(CcspUnit.StorageStatus.Full, unit.LastStorageStatus);
-            List<string> rr = unit.Communicator.Sent.Where(f => Name(f) == "RR").ToList();
+            List<string> rr = unit.Scripted.Sent.Where(f => Name(f) == "RR").ToList();
             Assert.Equal(2, rr.Count);
             Assert.Equal("1", Fields(rr[0]).Last());
             Assert.Equal("0", Fields(rr[1]).Last());
@@ -162,7 +162,7 @@ namespace CleanCash.Tests
                 ArgumentException ex = Assert.Throws<ArgumentException>(() => Send(unit, r));
                 Assert.Equal(names[i], ex.Message);
             }
-            Assert.DoesNotContain(unit.Communicator.Sent, f => Name(f) == "RR");
+            Assert.DoesNotContain(unit.Scripted.Sent, f => Name(f) == "RR");
         }
 
         [Fact]
@@ -186,7 +186,7 @@ namespace CleanCash.Tests
             Assert.False(unit.SetPOS(""));
             Assert.False(unit.SetPOS("1#2"));
 
-            Assert.Equal(new[] { "12;13" }, Fields(unit.Communicator.Sent.Single()));
+            Assert.Equal(new[] { "12;13" }, Fields(unit.Scripted.Sent.Single()));
         }
     }
 }

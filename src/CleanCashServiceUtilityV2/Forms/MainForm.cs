@@ -69,6 +69,8 @@ namespace CleanCashServiceUtilityV2.Forms
                 _connectForm = new ConnectForm(_beta);
             }
             EConnectFormResult formResult = _connectForm.OpenMe(this, ref _connection, FirstTime, ref _common);
+            // Mono leaves the owner of a dialog ended by Hide disabled.
+            Enabled = true;
             if (formResult == EConnectFormResult.ExitApp)
                 return formResult;
 
