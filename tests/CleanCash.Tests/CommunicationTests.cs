@@ -35,6 +35,9 @@ namespace CleanCash.Tests
             {
                 Communication api = new Communication();
                 Assert.Equal(CommunicationResult.RC_SUCCESS, api.Open(unit.ConnectionString));
+                Assert.Equal(unit.ConnectionString, api.ConnectionString);
+                Assert.Equal(CommunicationResult.RC_SUCCESS, api.CheckStatus());
+                Assert.Equal(1, api.LicensesInstalled);
                 Assert.Equal(CommunicationResult.RC_SUCCESS, api.RegisterPos("5561234567", "POS1"));
                 Assert.Equal(CommunicationResult.RC_SUCCESS, api.StartReceipt());
 

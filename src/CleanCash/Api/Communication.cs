@@ -379,6 +379,7 @@ namespace CleanCash.Api
             type = (CommunicationUnitType)_unit.LastType;
             UnitType = type;
             UnitId = _unit.LastIdentity;
+            LicensesInstalled = _unit.LicensesInstalled;
         }
 
         public CommunicationResult CheckPortStatus()
@@ -531,6 +532,7 @@ namespace CleanCash.Api
             }
             // Reached only if the unit opened without throwing. On any failure the state stays
             // Closed.
+            ConnectionString = connectionString;
             _state = ApiState.Opened;
             return SetResult(CommunicationResult.RC_SUCCESS);
         }
