@@ -93,7 +93,7 @@ namespace CleanCashServiceUtilityV2
                     }
                     catch (Exception ex) {
                         string meddelande = string.Format(rm.GetString("260"),
-                            _connection.COMPort, ex.Message);
+                            ComPortCombo.Text, ex.Message);
                         MessageBox.Show(this, meddelande, rm.GetString("261"),
                            MessageBoxButtons.OK, MessageBoxIcon.Error);
                         _result = CCClass.EConnectFormResult.Failure;
@@ -377,7 +377,11 @@ namespace CleanCashServiceUtilityV2
             }
 
             // Both a false return and an exception leave _connection null, so CloseForm treats the
-            // form as not connected.
+            // form as not connected. The caller's connection holds its port open, so on the same
+            // port it is closed first, and opened again if the new connection fails.
+            bool samePort = _connectionCopy != null && _connectionCopy.COMPort == _connection.COMPort;
+            if (samePort)
+                _connectionCopy.CloseConnection();
             try {
                 if (_connection.OpenConnection()) {
                     success = true;
@@ -392,6 +396,10 @@ namespace CleanCashServiceUtilityV2
                 MessageBox.Show(rm.GetString("251"));
                 _connection = null;
                 return false;
+            }
+            finally {
+                if (samePort && _connection == null)
+                    _connectionCopy.OpenConnection();
             }
 
             if (success)
@@ -427,10 +435,11 @@ namespace CleanCashServiceUtilityV2
                 if (_comPortCount < ComPortCombo.Items.Count)
                     debug = "Nya Comportar funna";
 
-            if (!success)
+            // A found unit is named in InfoLabel, so only a failed search shows a message.
+            if (!success) {
                 debug = rm.GetString("259") + "\n" + debug;
-            else
                 MessageBox.Show(debug);
+            }
 
         }//methd
 

@@ -110,6 +110,12 @@ namespace CleanCash.Tests
             Assert.Equal(12, unit.LicensesInstalled);
             Assert.Equal(CcspUnit.UnitStatus.Ok, unit.LastUnitStatus);
             Assert.Equal(CcspUnit.StorageStatus.High, unit.LastStorageStatus);
+
+            // Reopened, the same unit with the same version gives its licences again.
+            unit.Close();
+            unit.Open("COM7:9600,N");
+            unit.CheckStatus();
+            Assert.Equal(12, unit.LicensesInstalled);
         }
 
         [Fact]

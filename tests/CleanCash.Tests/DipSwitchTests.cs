@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Windows.Forms;
 
 using CleanCash.Controls.DipSwitch;
@@ -10,6 +11,8 @@ namespace CleanCash.Tests
         private class ClickableDipSwitch : DipSwitch
         {
             public void ClickIt() { OnMouseClick(new MouseEventArgs(MouseButtons.Left, 1, 5, 20, 0)); }
+            // The up picture has its dark block in the upper half.
+            public bool ShowsUp { get { return ((Bitmap)((PictureBox)Controls[0]).Image).GetPixel(7, 5).R < 128; } }
         }
 
         [Fact]
@@ -19,10 +22,13 @@ namespace CleanCash.Tests
             {
                 eDipSwitchPosition? raised = null;
                 dip.DipSwitchChanged += position => raised = position;
+                Assert.Equal(eDipSwitchPosition.Up, dip.Value);
+                Assert.True(dip.ShowsUp);
                 dip.Value = eDipSwitchPosition.Up;
 
                 dip.ClickIt();
                 Assert.Equal(eDipSwitchPosition.Down, dip.Value);
+                Assert.False(dip.ShowsUp);
                 Assert.Equal(eDipSwitchPosition.Down, raised);
 
                 raised = null;

@@ -618,7 +618,7 @@ namespace CleanCash.Api
             if (unitVersion == 2)
             {
                 extendedError += 2;
-                if (extendedError >= 11)
+                if (extendedError > 11)
                     extendedError -= 11;
             }
 
@@ -671,7 +671,7 @@ namespace CleanCash.Api
                         dataReceiptType = "ovning";
                         break;
                     default:
-                        throw new ArgumentOutOfRangeException("ReceiptType");
+                        throw new ArgumentException("ReceiptType");
                 }
                 _unit.SendReceipt(OrganisationNumber, PosId,
                     datetime, receiptId, dataReceiptType,

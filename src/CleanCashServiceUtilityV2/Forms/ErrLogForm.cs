@@ -324,6 +324,7 @@ namespace CleanCashServiceUtilityV2.Forms
 
             //Measure the string with the graphics AND font objects
             SizeF actual_size = gfx.MeasureString(PowerOnInfoLabel.Text, PowerOnInfoLabel.Font);
+            gfx.Dispose();
 
             //move the location of your label visible center
             PowerOnInfoLabel.Top = (PowerOnInfoPanel.Height / 2) - (PowerOnInfoLabel.Height / 2);

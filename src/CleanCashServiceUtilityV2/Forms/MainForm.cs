@@ -31,6 +31,9 @@ namespace CleanCashServiceUtilityV2.Forms
             else
             {
                 EndProgram();
+                // Application.Exit cannot stop the message loop that Application.Run starts
+                // after this constructor, so the window closes as soon as it loads.
+                Load += (sender, e) => Close();
             }
         }
 
@@ -420,7 +423,8 @@ namespace CleanCashServiceUtilityV2.Forms
         {
             if (SetUpCommunication(false) == CleanCashServiceUtilityV2.Classes.EConnectFormResult.ExitApp)
                 EndProgram();
-            
+            else
+                PrintAPIInfo();
         }
 
         private void EndButton_Click(object sender, EventArgs e)
@@ -467,6 +471,7 @@ namespace CleanCashServiceUtilityV2.Forms
         {
             AboutBox f = new AboutBox();
             f.ShowDialog(this);
+            f.Dispose();
         }
 
         #endregion

@@ -141,6 +141,8 @@ namespace CleanCash.Api.Classes
 				{
 					var fieldStart = 7 + msgInfo.MessageName.Length + 1;
 					var fieldEnd = message.Length - fieldStart - 3;
+					if (fieldEnd < 0)
+						throw new CcspMessageException(CcspMessageException.ErrorType.InvalidLength);
 					var fieldText = message.Substring(fieldStart, fieldEnd);
 
 					// Single '#' separates fields. "##" is kept inside a field as it stands, not

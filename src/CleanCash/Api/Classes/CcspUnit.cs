@@ -147,9 +147,10 @@ namespace CleanCash.Api.Classes
             protected set
             {
                 // An empty value never replaces the stored one. Licences are read from the version
-                // only while LicensesInstalled is 0 (identity digit '5' or an unknown type). For
-                // example "P1.0 L12" sets 12, while a trailing "L" with no digits leaves 0.
-                if ((value == _lastUnitVersion) || (value.Length == 0)) return;
+                // while LicensesInstalled is 0 (identity digit '5' or an unknown type), also when the
+                // version is unchanged, since Close and a new identity reset the count. For example
+                // "P1.0 L12" sets 12, while a trailing "L" with no digits leaves 0.
+                if (value.Length == 0) return;
                 if (LicensesInstalled == 0)
                 {
                     Match m = ParseVersionRegex.Match(value);
@@ -316,7 +317,9 @@ namespace CleanCash.Api.Classes
             {
                 // Reopens with the settings saved by Open(string), for example after an
                 // IOException disposed and cleared the communicator.
+                if (Communicator != null) Communicator.Dispose();
                 Communicator = Open(_connectionPort, _connectionSpeed, _connectionFlow);
+                Communicator.OnErrLogReceived += Communicator_OnErrLogReceived;
             }
 
             string messageToSend = message;
@@ -830,8 +833,7 @@ namespace CleanCash.Api.Classes
             System.Diagnostics.Trace.Assert(retMsg.Fields.Count >= 3);
 
             // Must run before LastUnitVersion is set: it resets LicensesInstalled, and the version
-            // setter parses licences only while that is 0. If the version string is unchanged the
-            // setter returns early and nothing is parsed.
+            // setter parses licences only while that is 0.
             SetLastIdentity(retMsg.Fields[0]);
 
             LastUnitVersion = retMsg.Fields[2];

@@ -64,6 +64,7 @@ namespace CleanCash.Api.Classes
 			// On the finalizer path Close is skipped, so the port object is not touched there.
 			if(disposing) {
 				Close();
+				_timer.Dispose();
 			}
 			this._disposed = true;
 		}

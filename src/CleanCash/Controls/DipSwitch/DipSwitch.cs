@@ -155,6 +155,11 @@ namespace CleanCash.Controls.DipSwitch
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                _font.Dispose();
+                _brush.Dispose();
+            }
             base.Dispose(disposing);
         }
 
@@ -166,7 +171,7 @@ namespace CleanCash.Controls.DipSwitch
             // 
             // DipSwitchPicture
             // 
-            this.DipSwitchPicture.Image = Properties.Resources.Dip_Down;
+            this.DipSwitchPicture.Image = Properties.Resources.Dip_Up;
             this.DipSwitchPicture.Location = new Point(0, 14);
             this.DipSwitchPicture.Name = "DipSwitchPicture";
             this.DipSwitchPicture.Size = new Size(14, 21);
