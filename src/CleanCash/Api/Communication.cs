@@ -82,9 +82,7 @@ namespace CleanCash.Api
                     throw new ObjectDisposedException(ObjectName);
 
                 // Reports this assembly's version, not the unit's.
-                string ApiVersion =
-                    Assembly.GetExecutingAssembly().GetName().Version.ToString();
-                return ApiVersion;
+                return Assembly.GetExecutingAssembly().GetName().Version.ToString();
             }
         }
 
@@ -368,16 +366,11 @@ namespace CleanCash.Api
 
         private void UpdateStatusProperties()
         {
-            CommunicationStatus status;
-            status = (CommunicationStatus)_unit.LastUnitStatus;
-            LastUnitStatus = status;
-            status = (CommunicationStatus)_unit.LastStorageStatus;
-            LastStorageStatus = (CommunicationStorage)status;
+            LastUnitStatus = (CommunicationStatus)_unit.LastUnitStatus;
+            LastStorageStatus = (CommunicationStorage)_unit.LastStorageStatus;
             LastUnitStatusCodeList = _unit.LastUnitStatusCodeList;
             UnitVersion = _unit.LastUnitVersion;
-            CommunicationUnitType type;
-            type = (CommunicationUnitType)_unit.LastType;
-            UnitType = type;
+            UnitType = (CommunicationUnitType)_unit.LastType;
             UnitId = _unit.LastIdentity;
             LicensesInstalled = _unit.LicensesInstalled;
         }

@@ -172,7 +172,7 @@ namespace CleanCashServiceUtilityV2.Forms
                 POSIdMenuCommand.Text = rm.GetString("303");
                 AboutMenu.Text = rm.GetString("304");
                 AboutMenuCommand.Text = "CleanCash service utility V2";
-                LanguageToolStripMenuItem.Text = rm.GetString("310"); ;
+                LanguageToolStripMenuItem.Text = rm.GetString("310");
                 PosIdButton.Text = rm.GetString("303");
                 ErrLogButton.Text = rm.GetString("306");
                 UpdateButton.Text = rm.GetString("305");
@@ -198,11 +198,8 @@ namespace CleanCashServiceUtilityV2.Forms
             _common = new CCommon();
             rm = _common.resourceManager;
 
-            Version ver;
-            ver = Assembly.GetExecutingAssembly().GetName().Version;
-
             StartPosition = FormStartPosition.CenterScreen;
-            this.Text = "CleanCash® service utility v" + ver.ToString();
+            this.Text = "CleanCash® service utility v" + Assembly.GetExecutingAssembly().GetName().Version.ToString();
             if (_beta)
                 this.Text += " (BETA)";
             InfoGroupbox.Visible = false;

@@ -768,7 +768,7 @@ namespace CleanCash.Api.Classes
             if (msg == "") return false;
             try
             {
-                CcspMessage retMsg = SendMessageGetResponse(msg, CcspMessage.MessageTypes.Ack);
+                SendMessageGetResponse(msg, CcspMessage.MessageTypes.Ack);
             }
 
             catch (Exception)

@@ -303,9 +303,7 @@ namespace CleanCash.Api.Classes
 		/// </summary>
 		string ReadResponsePOS() {
 			String line = "";
-			String ret  = "";
 			String ack  = "#!#00E#ACK#2D";
-			String end  = "\n### END ###";
 			bool ackOk  = false;
 			
 			try {
