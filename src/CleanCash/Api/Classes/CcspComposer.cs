@@ -30,16 +30,11 @@ namespace CleanCash.Api.Classes
         private static readonly Regex OrganisationNumberRegex = new Regex(@"^\d{10}$", RegexOptions.Compiled);
 
         /// <summary>
-        /// XOR of the low byte of every character; an empty string gives 0.
+        /// The checksum CcspMessage checks replies with.
         /// </summary>
         public static byte CalculateLrc(string message)
         {
-            if (message == null) throw new ArgumentNullException("message");
-
-            byte result = 0;
-            foreach (char c in message)
-                result ^= (byte)(c & 0xff);
-            return result;
+            return CcspMessage.CalculateLrc(message);
         }
 
         private static string Compose(string name, params string[] fields)

@@ -35,7 +35,7 @@ namespace CleanCash.Api.Classes
 		/// <summary>
 		/// XOR of the low byte of every character; an empty string gives 0.
 		/// </summary>
-		private static byte CalculateLrc(string message)
+		internal static byte CalculateLrc(string message)
 		{
 			if (null == message)
 				throw new ArgumentNullException();
